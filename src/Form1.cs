@@ -679,9 +679,8 @@ namespace CS_Scale_Check_MC3100_WCF
 
         private string IsMcFG(string ScanData)
         {
-            // A 9-character string still reaches Substring(8, 2) below, which throws; the catch in
-            // Barcode1_OnRead then shows the exception text.
-            if (ScanData.Length < 9)
+            // Substring(8, 2) below reads characters 8 and 9, so a shorter string is unknown.
+            if (ScanData.Length < 10)
             {
                 return "unknow";
             }
@@ -827,10 +826,9 @@ namespace CS_Scale_Check_MC3100_WCF
                     // here, and there is no catch on this path.
                     string Branch = Conversions.ToString(Interaction.IIf(Information.IsNumeric(barcodeRead.Substring(1, 1)), barcodeRead.Substring(0, 1), barcodeRead.Substring(0, 2)));
                     string DoNo = Conversions.ToString(Interaction.IIf(Information.IsNumeric(barcodeRead.Substring(1, 1)), barcodeRead.Substring(1, barcodeRead.Length - 1), barcodeRead.Substring(2, barcodeRead.Length - 2)));
-                    // Setting SelectedItem to a code not in CboBranch leaves the selection as it
-                    // was, so LoadDO may then be called with a different branch than the one
-                    // scanned.
-                    CboBranch.SelectedItem = Branch;
+                    // Text, unlike SelectedItem, also takes a branch that is not in CboBranch, so
+                    // LoadDO is called with the branch scanned.
+                    CboBranch.Text = Branch;
                     TbxDO.Text = DoNo;
                     LoadDO(CboBranch.Text + DoNo);
                 }
@@ -938,9 +936,8 @@ namespace CS_Scale_Check_MC3100_WCF
                             }
 
                             // Label quantity and weight were rounded to whole numbers when parsed,
-                            // so a stored value with a fraction, for example 12.5, never equals
-                            // the rounded label value of 13.
-                            if (Conversion.Val(DRow["DO_QTY"].ToString()) != DO_QTY)
+                            // so the stored values are rounded the same way before comparing.
+                            if (Math.Round(Conversion.Val(DRow["DO_QTY"].ToString())) != DO_QTY)
                             {
                                 ShowError("This " + PrefixText + " No. [" + PackNo + "] have QTY Mismatch.");
                                 // Any mismatch clears every loaded D/O and both tables, so the
@@ -949,7 +946,7 @@ namespace CS_Scale_Check_MC3100_WCF
                                 ClearControl();
                                 return;
                             }
-                            if (Conversion.Val(DRow["DO_WT"].ToString()) != DO_WT)
+                            if (Math.Round(Conversion.Val(DRow["DO_WT"].ToString())) != DO_WT)
                             {
                                 ShowError("This " + PrefixText + " No. [" + PackNo + "] have WT Mismatch.");
                                 ClearControl();
@@ -1050,11 +1047,12 @@ namespace CS_Scale_Check_MC3100_WCF
                 AllDoText = AllDoText + Doi + ",";
             if (MessageBox.Show("Submit these D/O?" + "\r\n" + AllDoText, "Confirm", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
             {
-                // The result of each Submit is ignored, so the success message appears even if a
-                // D/O failed; the failure text has already been shown by Submit.
+                // Submit shows the failure text of a D/O itself; success is told only when all pass.
+                bool Submitted = true;
                 foreach (string DoNo in DO_Col)
-                    Submit(DoNo, UserId);
-                Interaction.MsgBox("Submit Successfully.");
+                    Submitted = Submit(DoNo, UserId) & Submitted;
+                if (Submitted)
+                    Interaction.MsgBox("Submit Successfully.");
                 BtnSubmit.Enabled = false;
                 BtnClear.Focus();
             }
