@@ -4,7 +4,6 @@
 // memory while it runs.
 using System;
 using System.Data;
-using System.IO;
 using System.ServiceModel;
 using System.Threading;
 
