@@ -608,6 +608,7 @@ namespace CS_Scale_Check_MC3100_WCF
 
         private bool LoadDO(string DoNo)
         {
+            int RowsBefore = DT_PackNo.Rows.Count;
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
@@ -622,16 +623,16 @@ namespace CS_Scale_Check_MC3100_WCF
                     string DoStatus = DT_Dopack.Rows[0]["DO_STATUS"].ToString();
                     if (CheckDOStatus(DoNo, DoStatus))
                     {
-                        // DO_Col records each accepted D/O so that CheckDOStatus can refuse a
-                        // repeat and BtnSubmit_Click can submit each one.
-                        DO_Col.Add(DoNo);
                         foreach (DataRow R in DT_Dopack.Rows)
                         {
                             // ImportRow into a table keyed on PACK_NO throws on a pack number that
-                            // is already present; the catch below reports it after some rows may
-                            // already have been added.
+                            // is already present; the catch below reports it and removes the rows
+                            // of this D/O already added.
                             DT_PackNo.ImportRow(R);
                         }
+                        // DO_Col records each accepted D/O, once all its packs are in, so that
+                        // CheckDOStatus can refuse a repeat and BtnSubmit_Click can submit each one.
+                        DO_Col.Add(DoNo);
                         // Item numbers are reassigned over the whole table after each import, so
                         // rows from several D/Os read as one running list 1..n.
                         int I = 0;
@@ -653,6 +654,8 @@ namespace CS_Scale_Check_MC3100_WCF
             catch (Exception ex)
             {
                 Cursor.Current = Cursors.Default;
+                while (DT_PackNo.Rows.Count > RowsBefore)
+                    DT_PackNo.Rows.RemoveAt(RowsBefore);
                 Interaction.MsgBox(ex.Message);
                 return false;
             }
@@ -822,8 +825,13 @@ namespace CS_Scale_Check_MC3100_WCF
                     // A D/O barcode starts with a branch code of one letter when the second
                     // character is a digit, otherwise two letters. For example "A12345" gives
                     // branch "A" and D/O "12345", and "TB12345" gives "TB" and "12345". IIf
-                    // evaluates both branches, so a barcode shorter than two characters throws
-                    // here, and there is no catch on this path.
+                    // evaluates both branches, so a barcode shorter than two characters, which
+                    // would throw there with no catch on this path, is refused first.
+                    if (barcodeRead.Length < 2)
+                    {
+                        Interaction.MsgBox("Not Found This D/O.");
+                        return;
+                    }
                     string Branch = Conversions.ToString(Interaction.IIf(Information.IsNumeric(barcodeRead.Substring(1, 1)), barcodeRead.Substring(0, 1), barcodeRead.Substring(0, 2)));
                     string DoNo = Conversions.ToString(Interaction.IIf(Information.IsNumeric(barcodeRead.Substring(1, 1)), barcodeRead.Substring(1, barcodeRead.Length - 1), barcodeRead.Substring(2, barcodeRead.Length - 2)));
                     // Text, unlike SelectedItem, also takes a branch that is not in CboBranch, so

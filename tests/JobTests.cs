@@ -66,6 +66,11 @@ namespace ScaleCheck.Tests
                 Assert.Equal("2", App.Text(Main.LblTotalItem));
                 App.List(Main, "TB", "2001");
                 Assert.Equal("5", App.Text(Main.LblTotalItem));
+                for (int Again = 0; Again < 2; Again++)
+                {
+                    App.List(Main, "A", "1008");
+                    Assert.Contains("P1001", App.Message());
+                }
                 var Rows = App.Get(Main, () => ((DataTable)Main.DataGrid1.DataSource).Rows.Cast<DataRow>().ToList());
                 Assert.Equal(new[] { "1", "2", "3", "4", "5" }, Rows.Select(R => R["ITEM"].ToString()));
                 Assert.Equal(new[] { "A1001", "A1001", "TB2001", "TB2001", "TB2001" }, Rows.Select(R => R["DO_NO"].ToString()));
@@ -85,6 +90,8 @@ namespace ScaleCheck.Tests
                 App.Scan("A1001");
                 App.Until(() => App.Text(Main.LblTotalItem) == "5");
                 Assert.Equal("1001", App.Text(Main.TbxDO));
+                App.Scan("A");
+                Assert.Equal("Not Found This D/O.", App.Message());
             }
         }
 
