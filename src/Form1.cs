@@ -532,10 +532,8 @@ namespace CS_Scale_Check_MC3100_WCF
         {
             try
             {
-                DataTable DT = new DataTable();
-                DT = WCFclient.GetUser();
-                var _with1 = DT;
-                foreach (DataRow oRow in _with1.Rows)
+                DataTable DT = WCFclient.GetUser();
+                foreach (DataRow oRow in DT.Rows)
                     UserList.Add(oRow["ID"].ToString());
             }
             catch (Exception ex)
@@ -612,8 +610,7 @@ namespace CS_Scale_Check_MC3100_WCF
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                DataTable DT_Dopack = new System.Data.DataTable();
-                DT_Dopack = WCFclient.SCALE_CH_GetDoPack(DoNo);
+                DataTable DT_Dopack = WCFclient.SCALE_CH_GetDoPack(DoNo);
                 Cursor.Current = Cursors.Default;
 
                 if (DT_Dopack.Rows.Count > 0)
@@ -694,12 +691,9 @@ namespace CS_Scale_Check_MC3100_WCF
                 return "FG";
             }
 
-            int Idx1, Idx2;
             var MarkChar = "-+=*#$_";
-            Idx1 = -1;
-            Idx2 = -1;
-            Idx1 = ScanData.IndexOfAny(MarkChar.ToCharArray());
-            Idx2 = ScanData.LastIndexOfAny(MarkChar.ToCharArray());
+            int Idx1 = ScanData.IndexOfAny(MarkChar.ToCharArray());
+            int Idx2 = ScanData.LastIndexOfAny(MarkChar.ToCharArray());
             // Two or more distinct marker positions (first and last differ) mark an MC label. No
             // marker, or a single one, falls through to FG.
             if (Idx1 != Idx2)
@@ -716,8 +710,7 @@ namespace CS_Scale_Check_MC3100_WCF
             {
                 return Result;
             }
-            string Result2 = IsMcFG(ScanData);
-            return Result2;
+            return IsMcFG(ScanData);
         }
 
         private void ClearControl()
@@ -748,10 +741,9 @@ namespace CS_Scale_Check_MC3100_WCF
             for (I = 0; I <= 100; I++)
                 Interaction.Beep();
 
-            var _with2 = this.DataGrid1;
-            _with2.BackColor = System.Drawing.Color.Red;
+            DataGrid1.BackColor = System.Drawing.Color.Red;
             Interaction.MsgBox(msg);
-            _with2.BackColor = System.Drawing.Color.White;
+            DataGrid1.BackColor = System.Drawing.Color.White;
         }
 
         private void Form1_Closed(System.Object sender, System.EventArgs e)
@@ -899,8 +891,8 @@ namespace CS_Scale_Check_MC3100_WCF
                             // MC labels have one more weight digit than FG labels, so both the
                             // weight length and the start of the pack number shift by one. For
                             // example FG "00120045ABC" gives qty 12, wt 45 and pack "ABC".
-                            int P1 = Convert.ToInt32(LabelType.CompareTo("MC") == 0 ? 9 : 8);
-                            int P2 = Convert.ToInt32(LabelType.CompareTo("MC") == 0 ? 5 : 4);
+                            int P1 = LabelType.CompareTo("MC") == 0 ? 9 : 8;
+                            int P2 = LabelType.CompareTo("MC") == 0 ? 5 : 4;
                             PackNo = barcodeRead.Substring(P1, barcodeRead.Length - P1);
                             // The first four characters are the quantity. Val stops at the first
                             // non-numeric character, so a malformed prefix gives a smaller number
@@ -914,11 +906,10 @@ namespace CS_Scale_Check_MC3100_WCF
                             return;
                         }
 
-                        System.Data.DataRow SDR = default;
                         // Duplicate check runs before the pending-table lookup, so a pack already
                         // moved to DT_Scanned is reported as checked rather than as not found in
                         // this D/O.
-                        SDR = DT_Scanned.Rows.Find(PackNo);
+                        System.Data.DataRow SDR = DT_Scanned.Rows.Find(PackNo);
                         if (SDR != null)
                         {
                             int I = 0;
@@ -929,8 +920,7 @@ namespace CS_Scale_Check_MC3100_WCF
                             return;
                         }
 
-                        System.Data.DataRow DRow = default;
-                        DRow = DT_PackNo.Rows.Find(PackNo);
+                        System.Data.DataRow DRow = DT_PackNo.Rows.Find(PackNo);
                         if (DRow != null)
                         {
                             string PrefixText = "";
