@@ -632,9 +632,7 @@ namespace CS_Scale_Check_MC3100_WCF
                         DO_Col.Add(DoNo);
                         // Item numbers are reassigned over the whole table after each import, so
                         // rows from several D/Os read as one running list 1..n.
-                        int I = 0;
-                        int loopTo = DT_PackNo.Rows.Count - 1;
-                        for (I = 0; I <= loopTo; I++)
+                        for (int I = 0; I < DT_PackNo.Rows.Count; I++)
                             DT_PackNo.Rows[I]["ITEM"] = I + 1;
                         LblTotalItem.Text = DT_PackNo.Rows.Count.ToString();
                         BtnStartCheck.Enabled = true;
@@ -732,13 +730,11 @@ namespace CS_Scale_Check_MC3100_WCF
 
         private void ShowError(string msg)
         {
-            int I = 0;
-
             // Two loops of 101 beeps each make an audible alarm before the message box blocks. The
             // grid stays red until the box is closed.
-            for (I = 0; I <= 100; I++)
+            for (int I = 0; I <= 100; I++)
                 Interaction.Beep();
-            for (I = 0; I <= 100; I++)
+            for (int I = 0; I <= 100; I++)
                 Interaction.Beep();
 
             DataGrid1.BackColor = System.Drawing.Color.Red;
@@ -912,9 +908,7 @@ namespace CS_Scale_Check_MC3100_WCF
                         System.Data.DataRow SDR = DT_Scanned.Rows.Find(PackNo);
                         if (SDR != null)
                         {
-                            int I = 0;
-
-                            for (I = 0; I <= 100; I++)
+                            for (int I = 0; I <= 100; I++)
                                 Interaction.Beep();
                             Interaction.MsgBox("Pack No. [" + PackNo + "] was Checked.");
                             return;
