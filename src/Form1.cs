@@ -887,14 +887,14 @@ namespace CS_Scale_Check_MC3100_WCF
                             // MC labels have one more weight digit than FG labels, so both the
                             // weight length and the start of the pack number shift by one. For
                             // example FG "00120045ABC" gives qty 12, wt 45 and pack "ABC".
-                            int P1 = LabelType.CompareTo("MC") == 0 ? 9 : 8;
-                            int P2 = LabelType.CompareTo("MC") == 0 ? 5 : 4;
-                            PackNo = barcodeRead.Substring(P1, barcodeRead.Length - P1);
+                            int PackNoStart = LabelType.CompareTo("MC") == 0 ? 9 : 8;
+                            int WtLength = LabelType.CompareTo("MC") == 0 ? 5 : 4;
+                            PackNo = barcodeRead.Substring(PackNoStart, barcodeRead.Length - PackNoStart);
                             // The first four characters are the quantity. Val stops at the first
                             // non-numeric character, so a malformed prefix gives a smaller number
                             // or 0 rather than an exception.
                             DO_QTY = Convert.ToInt32(Math.Round(Conversion.Val(barcodeRead.Substring(0, 4))));
-                            DO_WT = Convert.ToInt32(Math.Round(Conversion.Val(barcodeRead.Substring(4, P2))));
+                            DO_WT = Convert.ToInt32(Math.Round(Conversion.Val(barcodeRead.Substring(4, WtLength))));
                         }
                         else
                         {
